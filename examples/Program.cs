@@ -1,0 +1,23 @@
+using System;
+
+namespace Examples
+{
+    /// <summary>
+    /// One short example per library, picked by the first argument.
+    /// </summary>
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            string name = args.Length > 0 ? args[0].ToLowerInvariant() : "";
+            switch (name)
+            {
+                case "ndeviceiocontrol":
+                    return NDeviceIOControlExample.Run();
+                default:
+                    Console.WriteLine("usage: Examples.exe ndeviceiocontrol");
+                    return 1;
+            }
+        }
+    }
+}
