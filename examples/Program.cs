@@ -12,10 +12,12 @@ namespace Examples
             string name = args.Length > 0 ? args[0].ToLowerInvariant() : "";
             switch (name)
             {
+                case "camera":
+                    return CameraExample.Run(args.Length > 1 ? args[1] : "photo.bmp");
                 case "ndeviceiocontrol":
                     return NDeviceIOControlExample.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe ndeviceiocontrol");
+                    Console.WriteLine("usage: Examples.exe camera [photo path] | ndeviceiocontrol");
                     return 1;
             }
         }
