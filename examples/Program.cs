@@ -14,10 +14,12 @@ namespace Examples
             {
                 case "camera":
                     return CameraExample.Run(args.Length > 1 ? args[1] : "photo.bmp");
+                case "ril":
+                    return RILExample.Run();
                 case "ndeviceiocontrol":
                     return NDeviceIOControlExample.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe camera [photo path] | ndeviceiocontrol");
+                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | ndeviceiocontrol");
                     return 1;
             }
         }
