@@ -16,10 +16,12 @@ namespace Examples
                     return CameraExample.Run(args.Length > 1 ? args[1] : "photo.bmp");
                 case "ril":
                     return RILExample.Run();
+                case "rfid":
+                    return RfidExample.Run();
                 case "ndeviceiocontrol":
                     return NDeviceIOControlExample.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | ndeviceiocontrol");
+                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | rfid | ndeviceiocontrol");
                     return 1;
             }
         }

@@ -119,7 +119,7 @@ namespace RFID.HF
                 epcArray.Add(epc);
                 // Steps by the marshalled size of EPC, e.g. with size 76 the second tag is read at
                 // pt + 76.
-                ptr = new IntPtr(ptr.ToInt32() + size);
+                ptr = new IntPtr(ptr.ToInt64() + size);
             }
             // Freed only after every structure has been copied into managed memory, so the
             // returned list does not point into this block.

@@ -1,0 +1,41 @@
+using System;
+using System.Text;
+
+namespace RFID.HF
+{
+    /// <summary>
+    /// Conversions between tag bytes and the hex text the reader API takes and gives.
+    /// </summary>
+    public class ConvertUtil
+    {
+        /// <summary>
+        /// Writes the first len bytes as upper-case hex pairs separated by spaces, e.g. "E0 04 01".
+        /// </summary>
+        public static string Bytes2String(byte[] bytes, int len)
+        {
+            StringBuilder text = new StringBuilder(len * 3);
+            for (int i = 0; i < len; i++)
+            {
+                if (i > 0)
+                {
+                    text.Append(' ');
+                }
+                text.Append(bytes[i].ToString("X2"));
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// Reads plain hex pairs, e.g. "E00401" gives the bytes E0 04 01.
+        /// </summary>
+        public static byte[] String2Bytes(string text)
+        {
+            byte[] bytes = new byte[text.Length / 2];
+            for (int i = 0; i < bytes.Length; i++)
+            {
+                bytes[i] = Convert.ToByte(text.Substring(i * 2, 2), 16);
+            }
+            return bytes;
+        }
+    }
+}
