@@ -18,10 +18,12 @@ namespace Examples
                     return RILExample.Run();
                 case "rfid":
                     return RfidExample.Run();
+                case "scanner":
+                    return ScannerExample.Run();
                 case "ndeviceiocontrol":
                     return NDeviceIOControlExample.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | rfid | ndeviceiocontrol");
+                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | scanner | rfid | ndeviceiocontrol");
                     return 1;
             }
         }

@@ -2,7 +2,9 @@
  * Stand-in for the handheld's Coredll.dll (Windows CE), built as libCoredll.so.
  * Not the OS: only the calls the project makes. CreateFile opens the one device the project
  * drives, the cell modem "GSM1:"; DeviceIoControl answers the modem's IOCTL_GSM_* codes
- * (CTL_CODE with device type 0x8040, see 002's CellIO).
+ * (CTL_CODE with device type 0x8040, see 002's CellIO). PostMessage, which drivers call, hands
+ * the message on to the window stand-in (stubs/CompactFramework, MessageWindow), which
+ * registers itself with RegisterMessageSink.
  * What would come from the mobile network is read from the environment:
  *   MODEM_NETWORK_MODE  the EVDO mode the modem reports (0 no service, 1 CDMA, 2 hybrid, 3 HDR); 0 when unset
  *   MODEM_EVDO_BSINFO   "sid,nid,bsid" of the CDMA base station; no base station when unset
@@ -17,6 +19,20 @@
 #define GSM_CODE(fn) ((int)((0x8040u << 16) | ((fn) << 2)))
 
 static int handles[MAX_HANDLES];
+
+typedef int (*MessageSink)(void *hwnd, unsigned msg, void *wParam, void *lParam);
+static MessageSink message_sink;
+
+void RegisterMessageSink(MessageSink sink)
+{
+    message_sink = sink;
+}
+
+/* Queues the message for the window; FALSE when no such window exists. */
+int PostMessage(void *hwnd, unsigned msg, void *wParam, void *lParam)
+{
+    return message_sink != NULL && message_sink(hwnd, msg, wParam, lParam);
+}
 
 int CreateFile(const char *name, int access, int share, void *security, int disposition,
                int flags, int templateFile)
