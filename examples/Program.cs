@@ -14,6 +14,8 @@ namespace Examples
             {
                 case "camera":
                     return CameraExample.Run(args.Length > 1 ? args[1] : "photo.bmp");
+                case "phone":
+                    return PhoneExample.Run();
                 case "ril":
                     return RILExample.Run();
                 case "rfid":
@@ -23,7 +25,7 @@ namespace Examples
                 case "ndeviceiocontrol":
                     return NDeviceIOControlExample.Run();
                 default:
-                    Console.WriteLine("usage: Examples.exe camera [photo path] | ril | scanner | rfid | ndeviceiocontrol");
+                    Console.WriteLine("usage: Examples.exe camera [photo path] | phone | ril | scanner | rfid | ndeviceiocontrol");
                     return 1;
             }
         }

@@ -6,7 +6,8 @@
  * the message on to the window stand-in (stubs/CompactFramework, MessageWindow), which
  * registers itself with RegisterMessageSink.
  * What would come from the mobile network is read from the environment:
- *   MODEM_NETWORK_MODE  the EVDO mode the modem reports (0 no service, 1 CDMA, 2 hybrid, 3 HDR); 0 when unset
+ *   MODEM_NETWORK_MODE  the EVDO mode the modem reports (0 no service, 1 CDMA, 2 hybrid, 3 HDR);
+ *                       when unset the modem gives no answer and the call fails
  *   MODEM_EVDO_BSINFO   "sid,nid,bsid" of the CDMA base station; no base station when unset
  */
 #include <stdlib.h>
@@ -80,10 +81,10 @@ int DeviceIoControl(int h, int code, void *in, unsigned inSize, void *out, unsig
     if (code == GSM_CODE(0x39))                                /* SPEAKER: one byte, on or off */
         return in != NULL && inSize >= 1;
     if (code == GSM_CODE(0x50)) {                              /* GETEVDOMODE: Int32 into the in-buffer */
-        if (in == NULL || inSize < 4)
-            return 0;
         env = getenv("MODEM_NETWORK_MODE");
-        info[0] = env ? atoi(env) : 0;
+        if (in == NULL || inSize < 4 || env == NULL)
+            return 0;
+        info[0] = atoi(env);
         memcpy(in, info, 4);
         return 1;
     }

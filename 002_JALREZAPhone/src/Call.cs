@@ -4,9 +4,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.WindowsCE.Forms;
 using JALREZA.Init;
-using JALREZA.Util;
 using NDeviceIOControl;
-using JALREZA.Capability;
 using JALREZA.Phone.CallLog;
 
 namespace JALREZA.Phone
@@ -817,7 +815,7 @@ namespace JALREZA.Phone
 
 			#region 根据状态迁移通知相应事件
 
-			if (mPhoneStaus == phoneMsg.phoneStatus)
+			if ((int)mPhoneStaus == phoneMsg.phoneStatus)
 				return;
 
 			// The status-change event fires before the transition events and before mPhoneStaus is
@@ -959,7 +957,7 @@ namespace JALREZA.Phone
 				if (
 					NDeviceIoControl.DeviceIoControl(
 					hCell,
-					(uint)CellIO.IOCTL_GSM_DIAL,
+					CellIO.IOCTL_GSM_DIAL,
 					pNumberhandle,
 					(uint)iNumLen,
 					IntPtr.Zero,
@@ -1009,7 +1007,7 @@ namespace JALREZA.Phone
 				if (
 					NDeviceIoControl.DeviceIoControl(
 					hCell,
-					(uint)CellIO.IOCTL_GSM_SENDDTMF,
+					CellIO.IOCTL_GSM_SENDDTMF,
 					pNumberhandle,
 					(uint)bNumber.Length,
 					IntPtr.Zero,
@@ -1052,7 +1050,7 @@ namespace JALREZA.Phone
 			if (
 				NDeviceIoControl.DeviceIoControl(
 				hCell,
-				(uint)CellIO.IOCTL_GSM_ANSWER,
+				CellIO.IOCTL_GSM_ANSWER,
 				IntPtr.Zero,
 				0x00,
 				IntPtr.Zero,
@@ -1084,7 +1082,7 @@ namespace JALREZA.Phone
 			if (
 				NDeviceIoControl.DeviceIoControl(
 				hCell,
-				(uint)CellIO.IOCTL_GSM_HANGUP,
+				CellIO.IOCTL_GSM_HANGUP,
 				IntPtr.Zero,
 				0x00,
 				IntPtr.Zero,
@@ -1121,7 +1119,7 @@ namespace JALREZA.Phone
 				if (
 					NDeviceIoControl.DeviceIoControl(
 					hCell,
-					(uint)CellIO.IOCTL_GSM_SPEAKER,
+					CellIO.IOCTL_GSM_SPEAKER,
 					pBool,
 					(uint)1,
 					IntPtr.Zero,

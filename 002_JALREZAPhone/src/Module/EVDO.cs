@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using NDeviceIOControl;
+using JALREZA.Init;
 
 namespace JALREZA.Phone.Module
 {

@@ -168,7 +168,6 @@ namespace JALREZA.Phone.PhoneBook
         public void CopyTo(Array array, Int32 index)
         {
             
-            array = Array.CreateInstance(typeof(PhoneBook), this.Count - index);
             for (int i = index; i < this.Count; i++)
             {
                 array.SetValue(this[i], i - index);

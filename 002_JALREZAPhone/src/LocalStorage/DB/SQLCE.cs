@@ -17,17 +17,16 @@ namespace JALREZA.Phone.LocalStorage.DB
         /// same folder as the running assembly. Changing this field later affects every call that
         /// follows, because each connection string is rebuilt from it.
         /// </summary>
-        public static string DBFilePath = SQLCE.GetAppRunPath() + "\\Phone.sdf";
+        public static string DBFilePath = Path.Combine(SQLCE.GetAppRunPath(), "Phone.sdf");
         /// <summary>
         /// 得到exe路径
         /// </summary>
         /// <returns></returns>
         public static string GetAppRunPath()
         {
-            // On Windows CE, CodeBase gives the full path of the executable, and GetDirectoryName
-            // strips the file name, leaving the folder with no trailing backslash. That is why the
-            // file name above is appended with a leading "\\".
-            string strAppPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            // CodeBase is a file: URI; its local path less the file name is the assembly's folder,
+            // with no trailing separator, which Path.Combine above joins with the file name.
+            string strAppPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             return strAppPath;
         }
 
