@@ -58,7 +58,7 @@ namespace RFID.HF
         /// <summary>
         /// Import the function for opening Rfid device
         /// </summary>
-        /// <returns>return 0 if device open successful, else return other code.</returns>
+        /// <returns>non-zero if the device opened, 0 if it failed.</returns>
         [DllImport("RfidApi.dll")]
         public static extern int RfidOpen();
 
