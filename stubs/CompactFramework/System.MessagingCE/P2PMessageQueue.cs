@@ -70,14 +70,9 @@ namespace System.MessagingCE
         {
             lock (shared)
             {
-                DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-                while (shared.Messages.Count >= MaxMessages)
+                if (!WaitWhile(() => shared.Messages.Count >= MaxMessages, timeoutMs))
                 {
-                    int left = timeoutMs < 0 ? Timeout.Infinite : (int)Math.Max(0, (end - DateTime.Now).TotalMilliseconds);
-                    if (left == 0 || !Monitor.Wait(shared, left))
-                    {
-                        return false;
-                    }
+                    return false;
                 }
                 shared.Messages.Enqueue((byte[])msg.MessageBytes.Clone());
                 shared.Sent++;
@@ -93,19 +88,32 @@ namespace System.MessagingCE
         {
             lock (shared)
             {
-                DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
-                while (shared.Messages.Count == 0)
+                if (!WaitWhile(() => shared.Messages.Count == 0, timeoutMs))
                 {
-                    int left = timeoutMs < 0 ? Timeout.Infinite : (int)Math.Max(0, (end - DateTime.Now).TotalMilliseconds);
-                    if (left == 0 || !Monitor.Wait(shared, left))
-                    {
-                        return false;
-                    }
+                    return false;
                 }
                 msg.MessageBytes = shared.Messages.Dequeue();
                 Monitor.PulseAll(shared);
                 return true;
             }
+        }
+
+        /// <summary>
+        /// Under the lock of shared: waits while blocked holds, up to timeoutMs (-1: without end);
+        /// false when the time ran out first.
+        /// </summary>
+        bool WaitWhile(Func<bool> blocked, int timeoutMs)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (blocked())
+            {
+                int left = timeoutMs < 0 ? Timeout.Infinite : (int)Math.Max(0, (end - DateTime.Now).TotalMilliseconds);
+                if (left == 0 || !Monitor.Wait(shared, left))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         void Notify()
