@@ -1,6 +1,6 @@
 /*
  * Stand-in for the handheld's camera module CameraDll.dll, built as libCameraDll.so.
- * Keeps the camera's state (initialised, video running, photo configuration, flash) and answers
+ * Keeps the camera's state (video running, photo configuration) and answers
  * with the Result_t codes of 001's Caerma_TI. A saved photo is a blank (white) 24-bit BMP of the
  * configured width and height: there is no sensor here.
  */
@@ -12,25 +12,20 @@ enum {
     RESULT_ERR_VIDEOHASSTOPED = 3, RESULT_ERR_PARAMETER = 4, RESULT_ERR_PHOTONAME = 13
 };
 
-static void *window;
 static int video;
 static int configured, conf_width, conf_height, conf_format;
-static int flash;
 
 int CameraInit(void *hwnd)
 {
     if (hwnd == NULL)
         return RESULT_ERR_INITFAILED;
-    window = hwnd;
     return RESULT_SUCCESS;
 }
 
 int CameraDeinit(void)
 {
-    window = NULL;
     video = 0;
     configured = 0;
-    flash = 0;
     return RESULT_SUCCESS;
 }
 
@@ -97,6 +92,5 @@ int CameraSetFlash(int value)
 {
     if (value != 0 && value != 1)
         return RESULT_ERR_PARAMETER;
-    flash = value;
     return RESULT_SUCCESS;
 }

@@ -1,28 +1,17 @@
 /*
  * Stand-in for the handheld's system UI library D300SysUI.dll, built as libD300SysUI.so.
- * Keeps the state the device keeps: the current input method (4 = none), the playing sound,
- * volume and backlight levels within their ranges, the key hook and its key list, the resume
- * registration, Wi-Fi and Bluetooth connections. Values are read back through the same exports
- * 003's RIL_D300SysUI calls.
+ * Keeps only the state its own calls read back: the current input method (4 = none), the
+ * playing sound and the key hook. The other exports 003's RIL_D300SysUI calls check their
+ * arguments and answer.
  */
 #include <string.h>
 #include <unistd.h>
 
 #define IM_NONE 4
-#define MAX_HOOK_KEYS 64
 
 static int current_im = IM_NONE;
 static int playing;
-static int volume = 3;                  /* 0 .. 5 */
-static int backlight = 5;               /* 1 .. 10 */
 static int hooked;
-static unsigned long long hook_keys[MAX_HOOK_KEYS];
-static int hook_key_count;
-static int suspended;
-static void *resume_window;
-static int resume_msg;
-static int wifi_connected;
-static char bt_device[18];
 
 static const unsigned char uuid[16] = {
     0x44, 0x33, 0x30, 0x30, 0x43, 0x53, 0x2D, 0x00, 0x12, 0x34, 0x56, 0x78, 0x9A, 0xBC, 0xDE, 0xF0
@@ -62,10 +51,10 @@ int D300SysUI_CloseSound(void)
     return was_playing;
 }
 
-void D300SysUI_AddVolume(void) { if (volume < 5) volume++; }
-void D300SysUI_SubVolume(void) { if (volume > 0) volume--; }
-void D300SysUI_AddBacklight(void) { if (backlight < 10) backlight++; }
-void D300SysUI_SubBacklight(void) { if (backlight > 1) backlight--; }
+void D300SysUI_AddVolume(void) { }
+void D300SysUI_SubVolume(void) { }
+void D300SysUI_AddBacklight(void) { }
+void D300SysUI_SubBacklight(void) { }
 
 int D300SysUI_Hook(void)
 {
@@ -80,42 +69,18 @@ int D300SysUI_DeHook(void)
     return was_hooked;
 }
 
-void D300SysUI_AddHookKeyValueToList(unsigned long long key)
-{
-    int i;
-    for (i = 0; i < hook_key_count; i++)
-        if (hook_keys[i] == key)
-            return;
-    if (hook_key_count < MAX_HOOK_KEYS)
-        hook_keys[hook_key_count++] = key;
-}
-
-void D300SysUI_RemoveHookKeyValueToList(int key)
-{
-    int i;
-    for (i = 0; i < hook_key_count; i++) {
-        if (hook_keys[i] == (unsigned long long)key) {
-            hook_keys[i] = hook_keys[--hook_key_count];
-            return;
-        }
-    }
-}
+void D300SysUI_AddHookKeyValueToList(unsigned long long key) { }
+void D300SysUI_RemoveHookKeyValueToList(int key) { }
 
 int D300SysUI_SetSystemPowerStateSuspend(void)
 {
-    suspended = 1;
     return 1;
 }
 
-void D300SysUI_SetResumeRegister(void *window, int msg)
-{
-    resume_window = window;
-    resume_msg = msg;
-}
+void D300SysUI_SetResumeRegister(void *window, int msg) { }
 
 int D300SysUI_ConnectWifi(void)
 {
-    wifi_connected = 1;
     return 1;
 }
 
@@ -123,7 +88,6 @@ int D300SysUI_ConnectWifiByConfig(const char *file)
 {
     if (file == NULL || access(file, R_OK) != 0)
         return 2;                       /* ERROR_FILE_NOT_FOUND */
-    wifi_connected = 1;
     return 0;
 }
 
@@ -136,7 +100,6 @@ int D300SysUI_BtConnect(const char *mac)
         if (i % 3 == 2 ? mac[i] != ':' : !strchr("0123456789ABCDEFabcdef", mac[i]))
             return 0;
     }
-    strcpy(bt_device, mac);
     return 1;
 }
 

@@ -53,7 +53,6 @@ static BARCODE data;
 static int data_ready;
 static unsigned char params[PARAMS_SIZE];
 static int params_loaded;
-static unsigned alerts;
 
 static void load_input(void)
 {
@@ -138,11 +137,8 @@ void SSI_ResetData(void)
     data_ready = 0;
 }
 
-/* 1 sound, 2 vibration: the alerts given so far */
-void SSI_ReadOK(unsigned type)
-{
-    alerts |= type;
-}
+/* 1 sound, 2 vibration: there is neither here */
+void SSI_ReadOK(unsigned type) { }
 
 int SSI_GetParams(unsigned char *out)
 {

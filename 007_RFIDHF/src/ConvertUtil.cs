@@ -26,10 +26,11 @@ namespace RFID.HF
         }
 
         /// <summary>
-        /// Reads plain hex pairs, e.g. "E00401" gives the bytes E0 04 01.
+        /// Reads hex pairs with or without spaces between them, e.g. "E0 04 01" and "E00401" both give the bytes E0 04 01.
         /// </summary>
         public static byte[] String2Bytes(string text)
         {
+            text = text.Replace(" ", "");
             byte[] bytes = new byte[text.Length / 2];
             for (int i = 0; i < bytes.Length; i++)
             {

@@ -198,6 +198,13 @@ namespace Tests.UHFCsharpPart
             Find<TextBox>("txtLength").Text = "2";
             Click("btnRead");
             Assert.Equal("AB CD", Find<TextBox>("txtContent").Text);
+
+            messages.Clear();
+            Click("btnWrite");
+            Assert.Equal(new[] { "Write tag data successfully!" }, messages);
+            Click("btnClear");
+            Click("btnRead");
+            Assert.Equal("AB CD", Find<TextBox>("txtContent").Text);
         }
 
         [Fact]
