@@ -28,7 +28,7 @@ namespace Examples
             {
                 string id = epc.id.Replace(" ", "");
                 Console.WriteLine("RfidWriteTagData(bank 1, offset 0, 0A0B0C0D) = {0}", Hf.RfidWriteTagData(id, password, 1, 0, "0A0B0C0D"));
-                Console.WriteLine("RfidReadTagData(bank 1, offset 0, 4) = {0}", Hf.RfidReadTagData(id, password, 1, 0, 4));
+                Console.WriteLine("RfidReadTagData(bank 1, offset 0, 2 words) = {0}", Hf.RfidReadTagData(id, password, 1, 0, 2));
             }
 
             Console.WriteLine("RfidInventoryStart = {0}", Hf.RfidInventoryStart());

@@ -4,7 +4,8 @@
  *   RFID_TAGS  tag ids in hex, separated by commas or spaces; "ID:PASSWORD" gives a tag an
  *              access password other than FFFFFFFFFFFF
  * Each tag has four memory banks that keep what is written; a locked tag refuses writes, a
- * killed tag leaves the field. Results follow 007's callers: 0 is failure.
+ * killed tag leaves the field. Tag memory is read and written by the word: offsets and lengths
+ * count two-byte words. Results follow 007's callers: 0 is failure.
  */
 #include <stdlib.h>
 #include <string.h>
@@ -235,9 +236,9 @@ int RfidReadTagData(unsigned char *id, unsigned char *password, int bank, int of
 {
     Tag *t = find_tag(id, password);
     if (t == NULL || buffer == NULL || bank < 0 || bank >= BANKS || offset < 0 || len <= 0
-        || offset + len > BANK_SIZE)
+        || (offset + len) * 2 > BANK_SIZE)
         return 0;
-    memcpy(buffer, t->memory[bank] + offset, len);
+    memcpy(buffer, t->memory[bank] + offset * 2, len * 2);
     return len;
 }
 
@@ -246,9 +247,9 @@ int RfidWriteTagData(unsigned char *id, unsigned char *password, int bank, int o
 {
     Tag *t = find_tag(id, password);
     if (t == NULL || t->locked || data == NULL || bank < 0 || bank >= BANKS || offset < 0
-        || len <= 0 || offset + len > BANK_SIZE)
+        || len <= 0 || (offset + len) * 2 > BANK_SIZE)
         return 0;
-    memcpy(t->memory[bank] + offset, data, len);
+    memcpy(t->memory[bank] + offset * 2, data, len * 2);
     return len;
 }
 

@@ -219,9 +219,8 @@ namespace RFID.HF
             // call.
             byte[] pEpc = ConvertUtil.String2Bytes(id.Trim());
             byte[] pAccessPassword = ConvertUtil.String2Bytes(accessPassword.Trim());
-            // The buffer is sized as length bytes, even though length is passed to the native call
-            // as a count of words.
-            byte[] pDataBuffer = new byte[length];
+            // length counts words, so the buffer holds two bytes for each.
+            byte[] pDataBuffer = new byte[length * 2];
 
             int result = RfidReadTagData(pEpc, pAccessPassword, bank,
                 offset, length, pDataBuffer);
@@ -254,8 +253,8 @@ namespace RFID.HF
             byte[] pEpc = ConvertUtil.String2Bytes(id.Trim());
             byte[] pAccessPassword = ConvertUtil.String2Bytes(accessPassword.Trim());
             byte[] pDataBuffer = ConvertUtil.String2Bytes(dataBuffer.Trim());
-            // The length passed down is the byte count after conversion, not a word count.
-            int dwLen = pDataBuffer.Length;
+            // The length passed down counts words, two bytes each.
+            int dwLen = pDataBuffer.Length / 2;
 
             return RfidWriteTagData(pEpc, pAccessPassword, dwBank, dwOffset,
                 dwLen, pDataBuffer);

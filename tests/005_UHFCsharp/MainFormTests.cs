@@ -170,7 +170,7 @@ namespace Tests.UHFCsharpPart
             messages.Clear();
             Click("btnRead");
             Assert.Equal(new[] { "Read tag data successfully!" }, messages);
-            Assert.Equal("00 00", Find<TextBox>("txtContent").Text);
+            Assert.Equal("00 00 00 00", Find<TextBox>("txtContent").Text);
 
             Find<TextBox>("txtPassword").Text = "000000000000";
             messages.Clear();
@@ -195,7 +195,7 @@ namespace Tests.UHFCsharpPart
 
             Click("btnClear");
             Assert.Equal(string.Empty, Find<TextBox>("txtContent").Text);
-            Find<TextBox>("txtLength").Text = "2";
+            Find<TextBox>("txtLength").Text = "1";
             Click("btnRead");
             Assert.Equal("AB CD", Find<TextBox>("txtContent").Text);
 

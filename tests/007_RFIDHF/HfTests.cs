@@ -71,13 +71,15 @@ namespace Tests.RfidPart
         [Fact]
         public void WrittenDataReadsBackForTheRightIdAndPassword()
         {
-            Assert.Equal(3, Hf.RfidWriteTagData(Tag1, Password, 1, 2, "0A0BFF"));
-            Assert.Equal("0A 0B FF", Hf.RfidReadTagData(Tag1, Password, 1, 2, 3));
-            Assert.Equal("00 0A", Hf.RfidReadTagData(" " + Tag1 + " ", Password, 1, 1, 2));
+            // address and length count two-byte words
+            Assert.Equal(2, Hf.RfidWriteTagData(Tag1, Password, 1, 2, "0A0BFF01"));
+            Assert.Equal("0A 0B FF 01", Hf.RfidReadTagData(Tag1, Password, 1, 2, 2));
+            Assert.Equal(1, Hf.RfidWriteTagData(Tag1, Password, 1, 2, "EEDD"));
+            Assert.Equal("00 00 EE DD FF 01", Hf.RfidReadTagData(" " + Tag1 + " ", Password, 1, 1, 3));
 
-            Assert.Equal(0, Hf.RfidWriteTagData(Tag2, Password, 1, 0, "01"));
+            Assert.Equal(0, Hf.RfidWriteTagData(Tag2, Password, 1, 0, "0102"));
             Assert.Null(Hf.RfidReadTagData(Tag2, Password, 1, 0, 1));
-            Assert.Equal(1, Hf.RfidWriteTagData(Tag2, "001122334455", 1, 0, "01"));
+            Assert.Equal(1, Hf.RfidWriteTagData(Tag2, "001122334455", 1, 0, "0102"));
             Assert.Null(Hf.RfidReadTagData("E004010000000000", Password, 1, 0, 1));
         }
 
@@ -85,10 +87,10 @@ namespace Tests.RfidPart
         public void LockedTagRefusesWritesAndKilledTagIsGone()
         {
             Assert.NotEqual(0, Hf.RfidLockTag(Tag1, Password, 1));
-            Assert.Equal(0, Hf.RfidWriteTagData(Tag1, Password, 1, 0, "01"));
-            Assert.Equal("00", Hf.RfidReadTagData(Tag1, Password, 1, 0, 1));
+            Assert.Equal(0, Hf.RfidWriteTagData(Tag1, Password, 1, 0, "0102"));
+            Assert.Equal("00 00", Hf.RfidReadTagData(Tag1, Password, 1, 0, 1));
             Assert.NotEqual(0, Hf.RfidLockTag(Tag1, Password, 0));
-            Assert.Equal(1, Hf.RfidWriteTagData(Tag1, Password, 1, 0, "01"));
+            Assert.Equal(1, Hf.RfidWriteTagData(Tag1, Password, 1, 0, "0102"));
 
             Assert.Equal(0, Hf.RfidKillTag(Tag1, "000000000000"));
             Assert.NotEqual(0, Hf.RfidKillTag(Tag1, Password));
