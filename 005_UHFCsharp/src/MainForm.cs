@@ -64,6 +64,8 @@ namespace UHF_Csharp
             {
                 Hf.MessageBeep(SoundType.MB_ICONEXCLAMATION);
                 MessageBox.Show("RfidInventoryStart failed");
+                btnContinue.Enabled = true;
+                btnStop.Enabled = false;
                 return;
             }
 
