@@ -44,6 +44,7 @@ namespace NDeviceIOControl
         //                         METHOD_NEITHER: Virtual addresses for the I/O buffers have been pased.
         //                         The driver is responsible for marshaling the virtual addresses as needed.
         public const int FILE_READ_DATA = 0x1;
+        public const int FILE_WRITE_DATA = 0x2;
         public const int FILE_SHARE_READ = 0x1;
         public const int FILE_SHARE_WRITE = 0x2;
         public const int OPEN_EXISTING = 3;
@@ -202,8 +203,9 @@ namespace NDeviceIOControl
 
         public static int IOCTL_NDISUIO_QUERY_OID_VALUE()
         {
-	        // Function 0x201 shifted left by 2 is 0x804, which with device 0x12 gives 0x00120804.
-	        return _NDISUIO_CTL_CODE(0x201, METHOD_BUFFERED, FILE_ANY_ACCESS);
+	        // Function 0x201 shifted left by 2 is 0x804, which with read and write access (0xC000)
+	        // and device 0x12 gives 0x0012C804.
+	        return _NDISUIO_CTL_CODE(0x201, METHOD_BUFFERED, FILE_READ_DATA | FILE_WRITE_DATA);
         }
 
 	    public static int IOCTL_SERVICE_REFRESH()

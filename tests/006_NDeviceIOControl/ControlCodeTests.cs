@@ -28,7 +28,7 @@ namespace Tests.NDeviceIOControlPart
         public void IoctlHelpersGiveTheirCodes()
         {
             Assert.Equal(0x00170002, NDeviceIoControl.IOCTL_NDIS_QUERY_GLOBAL_STATS());
-            Assert.Equal(0x00120804, NDeviceIoControl.IOCTL_NDISUIO_QUERY_OID_VALUE());
+            Assert.Equal(0x0012C804, NDeviceIoControl.IOCTL_NDISUIO_QUERY_OID_VALUE());
             Assert.Equal(0x0104000C, NDeviceIoControl.IOCTL_SERVICE_REFRESH());
         }
     }
