@@ -321,7 +321,7 @@ namespace SCAN.Scanner1D
 		/// </summary>
 		~Scanner()
 		{
-			Dispose();
+			Dispose(false);
 		}
 
 		private bool disposed;
@@ -333,8 +333,8 @@ namespace SCAN.Scanner1D
 			{
 				if (disposing)
 				{
-					// Scanning is left enabled before this window stops listening.
-					SSI_EnableScan();
+					// Scanning is disabled before this window stops listening.
+					SSI_DisableScan();
 					SSI_Unregister(this.Hwnd, WM_READMSG);
 				}
 			}

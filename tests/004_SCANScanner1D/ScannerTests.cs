@@ -11,7 +11,8 @@ namespace Tests.ScannerPart
 {
     /// <summary>
     /// The barcodes in front of the scanner (SCANNER_BARCODES) are read when a Scanner registers
-    /// its window; the driver posts to the last window registered.
+    /// its window; the driver posts to the last window registered. Dispose leaves scanning
+    /// disabled, so each test enables it.
     /// </summary>
     public class ScannerTests
     {
@@ -37,6 +38,7 @@ namespace Tests.ScannerPart
         Scanner NewScanner(string barcodes)
         {
             Environment.SetEnvironmentVariable("SCANNER_BARCODES", barcodes);
+            Scanner.SSI_EnableScan();
             Scanner scanner = new Scanner();
             scanner.OnScannerReader += read.Add;
             return scanner;
@@ -53,6 +55,7 @@ namespace Tests.ScannerPart
         public void ScanReachesTheSubscribersOfTheInstance()
         {
             Environment.SetEnvironmentVariable("SCANNER_BARCODES", "13:6901234567892");
+            Scanner.SSI_EnableScan();
             Scanner scanner = Scanner.Instance();
             Assert.Same(scanner, Scanner.Instance());
             scanner.OnScannerReader += read.Add;
@@ -168,17 +171,20 @@ namespace Tests.ScannerPart
         }
 
         [Fact]
-        public void DisposeUnregistersTheWindowAndLeavesScanningEnabled()
+        public void DisposeDisablesScanningAndUnregistersTheWindow()
         {
-            Scanner scanner = NewScanner("0:ONE;0:TWO");
-            Scanner.SSI_DisableScan();
-            scanner.Dispose();
+            Scanner first = NewScanner("0:ONE;0:TWO");
+            Scanner second = new Scanner();
+            second.OnScannerReader += read.Add;
+            first.Dispose();
             Assert.False(Scanner.SSI_StartScan());
-
-            scanner = NewScanner("0:ONE");
+            Assert.True(Scanner.SSI_EnableScan());
             Assert.True(Scanner.SSI_StartScan());
             Assert.Equal("ONE", Next());
-            scanner.Dispose();
+
+            second.Dispose();
+            Scanner.SSI_EnableScan();
+            Assert.False(Scanner.SSI_StartScan());
         }
     }
 }
