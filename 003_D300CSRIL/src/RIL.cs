@@ -58,6 +58,7 @@ namespace D300CS.RIL
         {
             Microsoft.Win32.RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Ident");
             String strName = Key.GetValue("Name").ToString().Trim();
+            Key.Close();
             string driverName;
             // This value selects the type RIL_D300SysUI.
             driverName = "D300SysUI";
