@@ -883,7 +883,7 @@ namespace JALREZA.Phone
 					{
 						OnIncoming();
 						OnIncoming(new CallerID(CallDirection.InComing,
-												mRingAddrCount == 3 ? CallerIDType.Hidden : CallerIDType.Available,
+												mRingAddrCount == mRingAddrMax ? CallerIDType.Hidden : CallerIDType.Available,
 												phoneMsg.pCallinfo.raAddress.wszAddress));
 					}
 					break;

@@ -37,7 +37,7 @@ namespace JALREZA.Phone
 		/// <returns>数据集中的偏移序列</returns>
 		public static int GetIndexByDbID(DataTable dt, int dbID)
 		{
-			int index = 0;
+			int index = -1;
 
 			for (int i = 0; i < dt.Rows.Count; i++)
 			{

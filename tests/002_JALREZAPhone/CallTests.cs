@@ -118,10 +118,13 @@ namespace Tests.PhonePart
         {
             Modem(PhoneStatus.RING, "");
             Modem(PhoneStatus.RING, "");
+            Assert.True(changed.Wait(5000));
+            // as the first RING stored it
+            Assert.Equal(CallerIDType.Unavailable, OnlyRow("").CallIDType);
             Modem(PhoneStatus.RING, "");
             Modem(PhoneStatus.Hangup, "");
             WaitHangUp();
-            Assert.Equal(new[] { "status RING", "incoming  Available", "status Hangup", "hang up" }, events);
+            Assert.Equal(new[] { "status RING", "incoming  Hidden", "status Hangup", "hang up" }, events);
         }
 
         [Fact]

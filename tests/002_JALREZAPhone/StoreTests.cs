@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -163,6 +164,13 @@ namespace Tests.PhonePart
                 names.Add(entry.Name);
             }
             Assert.Equal(new[] { "B", "C" }, names);
+            IEnumerator steps = book.GetEnumerator();
+            int count = 0;
+            while (count < 5 && steps.MoveNext())
+            {
+                count++;
+            }
+            Assert.Equal(2, count);
             PhoneBook[] copy = new PhoneBook[2];
             book.CopyTo(copy, 0);
             Assert.Equal("C", copy[1].Name);

@@ -253,7 +253,7 @@ namespace JALREZA.Phone.CallLog
                 // true without inserting a second row.
                 if (m_PhoneStatus != PhoneStatus.RING || phoneStaus != PhoneStatus.RING)
                 {
-                    callLog.CallIDType = CallerIDType.Available;
+                    callLog.CallIDType = String.IsNullOrEmpty(sNumber) ? CallerIDType.Unavailable : CallerIDType.Available;
                     callLog.CallType = CallType.Incoming;
                     callLog.Connected = false;
                     callLog.Ended = false;

@@ -177,7 +177,7 @@ namespace JALREZA.Phone.PhoneBook
 
         public object SyncRoot
         {
-            get { return null; }
+            get { return this; }
         }
         #endregion
         #region IEnumerable Members
@@ -229,7 +229,7 @@ namespace JALREZA.Phone.PhoneBook
                     if (Temp != null)
                     {
                         // m_count counts only entries actually returned, so MoveNext stops once
-                        // that many non-null entries have been read.
+                        // that many non-null entries have been read, or at the end of the ID table.
                         m_count++;
                         return Temp;
                     }
@@ -242,7 +242,7 @@ namespace JALREZA.Phone.PhoneBook
             {
                 m_index++;
 
-                if (m_count < m_parent.Count)
+                if (m_index < m_parent.Count && m_count < m_parent.Count)
                     return true;
                 else
                     return false;

@@ -42,5 +42,11 @@ namespace System.Data.SqlServerCe
         {
             get { return rows.Rows[current][ordinal]; }
         }
+
+        // The statement is already finished, so closing only ends the reading.
+        public void Close()
+        {
+            current = rows.Rows.Count;
+        }
     }
 }

@@ -472,8 +472,7 @@ namespace JALREZA.Phone.LocalStorage.DB
                     foreach (DataRow dr in dt.Rows)
                     {
                         objCallLog = new CallLog.CallLog();
-                        // DBID is not set on the objects built in this loop, so they keep the
-                        // default value of CallLog.
+                        objCallLog.DBID = int.Parse(dr["ID"].ToString());
                         objCallLog.StartTime = DateTime.Parse(dr["StartTime"].ToString());
                         objCallLog.EndTime = DateTime.Parse(dr["EndTime"].ToString());
                         objCallLog.CallType = (CallType)int.Parse(dr["CallType"].ToString());
@@ -847,6 +846,7 @@ namespace JALREZA.Phone.LocalStorage.DB
                 {
                     callLog.DBID = int.Parse(dr[0].ToString());
                 }
+                dr.Close();
                 cmd.Dispose();
 
                 // The flag is set only after the ID has been read. If reading the ID fails, the
@@ -1155,6 +1155,7 @@ namespace JALREZA.Phone.LocalStorage.DB
                 {
                     phoneBook.DBID = int.Parse(dr[0].ToString());
                 }
+                dr.Close();
                 cmd.Dispose();
 
             }
@@ -1400,7 +1401,7 @@ namespace JALREZA.Phone.LocalStorage.DB
                 // All four columns are overwritten, so a null Address or MessageText stores NULL.
                 cmd.CommandText = @"UPDATE SMSMessage SET Address=@Address,ReceiveTime=@ReceiveTime,MessageText=@MessageText,messageStatus=@messageStatus WHERE ID=@ID";
                 cmd.Parameters.Add(new SqlCeParameter("@Address", SqlDbType.NVarChar));
-                cmd.Parameters.Add(new SqlCeParameter("@ReceiveTime", SqlDbType.NVarChar));
+                cmd.Parameters.Add(new SqlCeParameter("@ReceiveTime", SqlDbType.DateTime));
                 cmd.Parameters.Add(new SqlCeParameter("@MessageText", SqlDbType.NVarChar));
                 cmd.Parameters.Add(new SqlCeParameter("@messageStatus", SqlDbType.Int));
                 cmd.Parameters.Add(new SqlCeParameter("@ID", SqlDbType.Int));
@@ -1470,6 +1471,7 @@ namespace JALREZA.Phone.LocalStorage.DB
                 {
                     smsMessage.DBID = int.Parse(dr[0].ToString());
                 }
+                dr.Close();
                 cmd.Dispose();
 
             }
