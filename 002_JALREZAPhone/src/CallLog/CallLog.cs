@@ -253,7 +253,7 @@ namespace JALREZA.Phone.CallLog
                 // true without inserting a second row.
                 if (m_PhoneStatus != PhoneStatus.RING || phoneStaus != PhoneStatus.RING)
                 {
-                    callLog.CallIDType = String.IsNullOrEmpty(sNumber) ? CallerIDType.Unavailable : CallerIDType.Available;
+                    // The caller-ID type was set with the number above, as this record is new.
                     callLog.CallType = CallType.Incoming;
                     callLog.Connected = false;
                     callLog.Ended = false;
