@@ -673,7 +673,7 @@ namespace JALREZA.Phone
 		/// <returns></returns>
 		static public bool SendDTMF(string sNumber)
 		{
-			// Returns false without touching the driver when no cell handle is open (-1).
+			// Returns false without touching the driver when no cell handle is open.
 			return SendDTMF(Initialize.HCellHandle, sNumber);
 		}
 
@@ -933,8 +933,8 @@ namespace JALREZA.Phone
 		private static bool Dial(int hCell, string sCallNum, uint iNumLen)
 		{
 			bool dialStatus = false;
-			// -1 means no open cell handle. The driver is not called and the method returns false.
-			if (hCell == -1)
+			// With no open cell handle the driver is not called and the method returns false.
+			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
 				dialStatus = false;
 				return dialStatus;
@@ -989,7 +989,7 @@ namespace JALREZA.Phone
 		private static bool SendDTMF(int hCell, string sNum)
 		{
 			bool bResult = false;
-			if (hCell == -1)
+			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
 				bResult = false;
 				return bResult;
@@ -1039,7 +1039,7 @@ namespace JALREZA.Phone
 		private static bool Answer(int hCell)
 		{
 			bool bResult = false;
-			if (hCell == -1)
+			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
 				bResult = false;
 				return bResult;
@@ -1072,7 +1072,7 @@ namespace JALREZA.Phone
 		private static bool HangUp(int hCell)
 		{
 			bool bResult = false;
-			if (hCell == -1)
+			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
 				bResult = false;
 				return bResult;
@@ -1104,7 +1104,7 @@ namespace JALREZA.Phone
 		private static bool Speaker(int hCell, bool isOpen)
 		{
 			bool bResult = false;
-			if (hCell == -1)
+			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
 				bResult = false;
 				return bResult;

@@ -175,15 +175,14 @@ namespace UHF_Csharp
 
         private void bt_ProtocolSet_Click(object sender, EventArgs e) {
             if (radioButton_14443A.Checked) {
-                // 11 is written for 14443A and 13 for 15693. A nonzero result means success, as
-                // with the other reader calls here.
-                if (Hf.RfidSetMode(11) != 0) {
+                // A nonzero result means success, as with the other reader calls here.
+                if (Hf.RfidSetMode(Hf.PROTOCOL_ISO14443A) != 0) {
                     MessageBox.Show("设置协议成功！");
                 } else {
                     MessageBox.Show("设置协议失败！");
                 }
             } else {
-                if (Hf.RfidSetMode(13) != 0)
+                if (Hf.RfidSetMode(Hf.PROTOCOL_ISO15693) != 0)
                 {
                     MessageBox.Show("设置协议成功！");
                 }
@@ -319,7 +318,7 @@ namespace UHF_Csharp
         private bool GetManufacturer()
         {
             byte[] InBuffer = new byte[4];
-            int nRtnBytes = Hf.RfidIOControl(7, null, 0, InBuffer, 4, IntPtr.Zero);
+            int nRtnBytes = Hf.RfidIOControl(Hf.IOCTL_GET_CARD_MANUFACTURER, null, 0, InBuffer, 4, IntPtr.Zero);
             // Zero bytes returned means failure, and the radio buttons are then left as they were.
             if (nRtnBytes == 0)
             {
@@ -353,7 +352,7 @@ namespace UHF_Csharp
                 OutBuffer[3] = 0;
             }
 
-            int nRtnBytes = Hf.RfidIOControl(8, OutBuffer, 4, null, 0, IntPtr.Zero);
+            int nRtnBytes = Hf.RfidIOControl(Hf.IOCTL_SET_CARD_MANUFACTURER, OutBuffer, 4, null, 0, IntPtr.Zero);
             if (nRtnBytes == 0)
             {
                 return false;
@@ -365,9 +364,8 @@ namespace UHF_Csharp
         private void GetProtocol() {
             Int32 mode = 0;
             if (Hf.RfidGetMode(ref mode) != 0) {
-                // Mode 11 is the value bt_ProtocolSet writes for 14443A; every other mode is shown
-                // as 15693.
-                if (mode == 11) {
+                // Every mode other than 14443A is shown as 15693.
+                if (mode == Hf.PROTOCOL_ISO14443A) {
                     radioButton_14443A.Checked = true;
                 } else {
                     radioButton_15693.Checked = true;

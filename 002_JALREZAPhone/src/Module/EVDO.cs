@@ -65,9 +65,8 @@ namespace JALREZA.Phone.Module
             bool result = false;
             iMode = 0;
 
-            // A handle of -1 means no usable cell handle. The method returns false and leaves
-            // iMode at 0.
-            if (hCell == -1)
+            // With no usable cell handle the method returns false and leaves iMode at 0.
+            if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
             {
                 result = false;
                 return result;
@@ -111,7 +110,7 @@ namespace JALREZA.Phone.Module
             bool result = false;
             locationInfo = new EVDOLocationInfo();
 
-            if (hCell == -1)
+            if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
             {
                 result = false;
                 return result;
