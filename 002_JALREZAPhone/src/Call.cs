@@ -620,9 +620,7 @@ namespace JALREZA.Phone
 		static private CallResult MakeCall(string descNo, bool prompt,
 										   string calledParty)
 		{
-			MakeCallInfo mci;
-
-			mci = new MakeCallInfo();
+			MakeCallInfo mci = new MakeCallInfo();
 			mci.pszDestAddress = descNo;
 			mci.dwFlags = CallFlags.Default;
 			mci.pszCalledParty = IntPtr.Zero;
@@ -936,8 +934,7 @@ namespace JALREZA.Phone
 			// With no open cell handle the driver is not called and the method returns false.
 			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
-				dialStatus = false;
-				return dialStatus;
+				return false;
 			}
 
 			ASCIIEncoding aSCII = new ASCIIEncoding();
@@ -959,7 +956,7 @@ namespace JALREZA.Phone
 					hCell,
 					CellIO.IOCTL_GSM_DIAL,
 					pNumberhandle,
-					(uint)iNumLen,
+					iNumLen,
 					IntPtr.Zero,
 					0x00,
 					out dwBytesReturned,
@@ -991,8 +988,7 @@ namespace JALREZA.Phone
 			bool bResult = false;
 			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
-				bResult = false;
-				return bResult;
+				return false;
 			}
 
 			ASCIIEncoding aSCII = new ASCIIEncoding();
@@ -1041,8 +1037,7 @@ namespace JALREZA.Phone
 			bool bResult = false;
 			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
-				bResult = false;
-				return bResult;
+				return false;
 			}
 
 			int dwBytesReturned;
@@ -1074,8 +1069,7 @@ namespace JALREZA.Phone
 			bool bResult = false;
 			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
-				bResult = false;
-				return bResult;
+				return false;
 			}
 
 			int dwBytesReturned;
@@ -1106,8 +1100,7 @@ namespace JALREZA.Phone
 			bool bResult = false;
 			if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
 			{
-				bResult = false;
-				return bResult;
+				return false;
 			}
 
 			int dwBytesReturned;
@@ -1121,7 +1114,7 @@ namespace JALREZA.Phone
 					hCell,
 					CellIO.IOCTL_GSM_SPEAKER,
 					pBool,
-					(uint)1,
+					1,
 					IntPtr.Zero,
 					0x00,
 					out dwBytesReturned,

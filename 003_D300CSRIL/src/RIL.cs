@@ -59,10 +59,8 @@ namespace D300CS.RIL
             Microsoft.Win32.RegistryKey Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Ident");
             String strName = Key.GetValue("Name").ToString().Trim();
             Key.Close();
-            string driverName;
             // This value selects the type RIL_D300SysUI.
-            driverName = "D300SysUI";
-            return driverName;
+            return "D300SysUI";
         }
 
         public RIL(string driverName)

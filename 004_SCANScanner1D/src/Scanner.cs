@@ -377,9 +377,7 @@ namespace SCAN.Scanner1D
 
 		protected override void WndProc(ref Message msg)
 		{
-			int Msg = msg.Msg;
-
-			if (Msg == WM_READMSG)
+			if (msg.Msg == WM_READMSG)
 			{
 				// Only the data-ready notification is handled. Other WParam values go straight to
 				// the base handler.

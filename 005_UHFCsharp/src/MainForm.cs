@@ -24,9 +24,7 @@ namespace UHF_Csharp
             txtAddress.Text = "0";
             txtLength.Text = "1";
             txtPassword.Text = "FFFFFFFFFFFF";
-            int ret = 0;
-
-            ret = Hf.RfidOpen();
+            int ret = Hf.RfidOpen();
             // Zero means failure for this and the other reader calls. On failure, the protocol and
             // manufacturer are not queried.
             if (ret == 0)

@@ -100,22 +100,19 @@ namespace RFID.HF
         /// <returns></returns>
         public static List<EPC> RfidGetTagIDs(int maxCount)
         {
-            IntPtr pt = new IntPtr();
             int size = Marshal.SizeOf(typeof(EPC));
             // One unmanaged block sized for maxCount structures; the native call must not report
             // more than maxCount tags or the loop below reads past this block.
-            pt = Marshal.AllocHGlobal(size * maxCount);
+            IntPtr pt = Marshal.AllocHGlobal(size * maxCount);
 
             // The return value is taken as the number of structures filled; zero or a negative
             // value means the loop never runs and an empty list is returned.
             int tagCount = RfidGetTagIDs(pt, maxCount);
             List <EPC> epcArray = new List<EPC>();
-            EPC epc = new EPC();
-            // Both the cursor and the counter are IntPtr so they can share one for-declaration;
-            // the counter is only compared as an int.
-            for (IntPtr ptr = pt, i = IntPtr.Zero; i.ToInt32() < tagCount; i = new IntPtr(i.ToInt32()+1))
+            IntPtr ptr = pt;
+            for (int i = 0; i < tagCount; i++)
             {
-                epc = (EPC)Marshal.PtrToStructure(ptr, typeof(EPC));
+                EPC epc = (EPC)Marshal.PtrToStructure(ptr, typeof(EPC));
                 epcArray.Add(epc);
                 // Steps by the marshalled size of EPC, e.g. with size 76 the second tag is read at
                 // pt + 76.

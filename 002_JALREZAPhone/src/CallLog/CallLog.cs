@@ -128,8 +128,6 @@ namespace JALREZA.Phone.CallLog
         /// </summary>
         static internal bool ProcCallLog(PhoneStatus phoneStaus, string sNumber)
         {
-            bool bSuccess = false;
-
             if (phoneStaus == PhoneStatus.Dial || (phoneStaus == PhoneStatus.RING && m_PhoneStatus != PhoneStatus.RING))
             {
                 callLog = new CallLog();
@@ -329,8 +327,7 @@ namespace JALREZA.Phone.CallLog
 
             // Events that match no transition leave m_PhoneStatus unchanged and still report
             // success.
-            bSuccess = true;
-            return bSuccess;
+            return true;
         }
     }
 }

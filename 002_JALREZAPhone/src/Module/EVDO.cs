@@ -68,14 +68,13 @@ namespace JALREZA.Phone.Module
             // With no usable cell handle the method returns false and leaves iMode at 0.
             if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
             {
-                result = false;
-                return result;
+                return false;
             }
 
             int dLen;
             // The driver writes into this pinned boxed copy rather than into iMode, so the result
             // must be read back through pMode while the handle is still allocated.
-            GCHandle hMode = GCHandle.Alloc((object)iMode, GCHandleType.Pinned);
+            GCHandle hMode = GCHandle.Alloc(iMode, GCHandleType.Pinned);
             IntPtr pMode = hMode.AddrOfPinnedObject();
             try
             {
@@ -112,12 +111,11 @@ namespace JALREZA.Phone.Module
 
             if (hCell == NDeviceIoControl.INVALID_HANDLE_VALUE)
             {
-                result = false;
-                return result;
+                return false;
             }
 
             int dLen;
-            GCHandle hLocationInfo = GCHandle.Alloc((object)locationInfo.ByteArray, GCHandleType.Pinned);
+            GCHandle hLocationInfo = GCHandle.Alloc(locationInfo.ByteArray, GCHandleType.Pinned);
             IntPtr pLocationInfo = hLocationInfo.AddrOfPinnedObject();
 
             try
