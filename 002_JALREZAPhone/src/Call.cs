@@ -55,13 +55,13 @@ namespace JALREZA.Phone
 		public delegate void NotifyHandle(PhoneStatus phoneStatus);
 		int mRingAddrCount = 0;
 		int mRingAddrMax = 1;
-		NotifyEvent AcitveEvent;
+		NotifyEvent ActiveEvent;
 		NotifyEvent OnHoldEvent;
 		NotifyEvent DialingEvent;
 		NotifyEvent AlertingEvent;
 		NotifyEvent IncomingEvent;
 		NotifyEvent WaitingEvent;
-		NotifyEvent HandUpEvent;
+		NotifyEvent HangUpEvent;
 		NotifyEvent NoDialtoneEvent;
 		NotifyEvent BusyEvent;
 		NotifyEvent NoAnswerEvent;
@@ -76,13 +76,13 @@ namespace JALREZA.Phone
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				AcitveEvent += value;
+				ActiveEvent += value;
 			}
 
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				AcitveEvent -= value;
+				ActiveEvent -= value;
 			}
 		}
 		public event NotifyEvent OnOnHoldEvent
@@ -164,13 +164,13 @@ namespace JALREZA.Phone
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				HandUpEvent += value;
+				HangUpEvent += value;
 			}
 
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				HandUpEvent -= value;
+				HangUpEvent -= value;
 			}
 		}
 
@@ -240,8 +240,8 @@ namespace JALREZA.Phone
 		/// </summary>
 		private void OnActive()
 		{
-			if (AcitveEvent != null)
-				AcitveEvent();
+			if (ActiveEvent != null)
+				ActiveEvent();
 		}
 		private void OnOnHold()
 		{
@@ -270,8 +270,8 @@ namespace JALREZA.Phone
 		}
 		private void OnHangUp()
 		{
-			if (HandUpEvent != null)
-				HandUpEvent();
+			if (HangUpEvent != null)
+				HangUpEvent();
 		}
 		private void OnNoDialTone()
 		{
@@ -302,7 +302,7 @@ namespace JALREZA.Phone
 		CallerNotifyHandle AlertingEventWithCallerID;
 		CallerNotifyHandle IncomingEventWithCallerID;
 		CallerNotifyHandle WaitingEventWithCallerID;
-		CallerNotifyHandle HandUpEventWithCallerID;
+		CallerNotifyHandle HangUpEventWithCallerID;
 		CallerNotifyHandle NoDialtoneEventWithCallerID;
 		CallerNotifyHandle BusyEventWithCallerID;
 		CallerNotifyHandle NoAnswerEventWithCallerID;
@@ -401,13 +401,13 @@ namespace JALREZA.Phone
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				HandUpEventWithCallerID += value;
+				HangUpEventWithCallerID += value;
 			}
 
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				HandUpEventWithCallerID -= value;
+				HangUpEventWithCallerID -= value;
 			}
 		}
 
@@ -503,8 +503,8 @@ namespace JALREZA.Phone
 		}
 		private void OnHangUp(CallerID callerID)
 		{
-			if (HandUpEventWithCallerID != null)
-				HandUpEventWithCallerID(callerID);
+			if (HangUpEventWithCallerID != null)
+				HangUpEventWithCallerID(callerID);
 		}
 		private void OnNoDialTone(CallerID callerID)
 		{
@@ -555,7 +555,7 @@ namespace JALREZA.Phone
 		/// Last status seen from the queue. A repeat of it is ignored, so each event fires once per
 		/// change.
 		/// </summary>
-		PhoneStatus mPhoneStaus = PhoneStatus.NO_CALL;
+		PhoneStatus mPhoneStatus = PhoneStatus.NO_CALL;
 		#endregion
 
 		#region Singleton
@@ -813,36 +813,36 @@ namespace JALREZA.Phone
 
 			#region 根据状态迁移通知相应事件
 
-			if ((int)mPhoneStaus == phoneMsg.phoneStatus)
+			if ((int)mPhoneStatus == phoneMsg.phoneStatus)
 				return;
 
-			// The status-change event fires before the transition events and before mPhoneStaus is
+			// The status-change event fires before the transition events and before mPhoneStatus is
 			// updated. Handlers still see the previous state here.
 			OnStatusChange((PhoneStatus)phoneMsg.phoneStatus);
 
 			// Reaching CONNECT from ALERTING or DIALING is reported as Busy to subscribers.
-			if (mPhoneStaus == PhoneStatus.ALERTING &&
+			if (mPhoneStatus == PhoneStatus.ALERTING &&
 				phoneMsg.phoneStatus == (int)PhoneStatus.CONNECT)
 			{
 				OnBusy();
 				OnBusy(new CallerID(CallDirection.OutGoing,
 					CallerIDType.Available, phoneMsg.pCallinfo.raAddress.wszAddress));
 			}
-			else if (mPhoneStaus == PhoneStatus.DIALING &&
+			else if (mPhoneStatus == PhoneStatus.DIALING &&
 				phoneMsg.phoneStatus == (int)PhoneStatus.CONNECT)
 			{
 				OnBusy();
 				OnBusy(new CallerID(CallDirection.OutGoing,
 					CallerIDType.Available, phoneMsg.pCallinfo.raAddress.wszAddress));
 			}
-			else if (mPhoneStaus == PhoneStatus.ALERTING &&
+			else if (mPhoneStatus == PhoneStatus.ALERTING &&
 				phoneMsg.phoneStatus == (int)PhoneStatus.BUSY)//呼叫正在关机的手机
 			{
 				OnBusy();
 				OnBusy(new CallerID(CallDirection.OutGoing,
 					CallerIDType.Available, phoneMsg.pCallinfo.raAddress.wszAddress));
 			}
-			else if (mPhoneStaus == PhoneStatus.NO_CALL &&
+			else if (mPhoneStatus == PhoneStatus.NO_CALL &&
 				 phoneMsg.phoneStatus == (int)PhoneStatus.CONNECT)
 			{
 				OnHangUp();
@@ -850,14 +850,14 @@ namespace JALREZA.Phone
 					CallerIDType.Available, phoneMsg.pCallinfo.raAddress.wszAddress));
 
 			}
-			else if (mPhoneStaus == PhoneStatus.Answer &&
+			else if (mPhoneStatus == PhoneStatus.Answer &&
 				 phoneMsg.phoneStatus == (int)PhoneStatus.CONNECT)
 			{
 				OnHangUp();
 				OnHangUp(new CallerID(CallDirection.InComing,
 					CallerIDType.Available, phoneMsg.pCallinfo.raAddress.wszAddress));
 			}
-			else if (mPhoneStaus == PhoneStatus.RING &&
+			else if (mPhoneStatus == PhoneStatus.RING &&
 				phoneMsg.phoneStatus == (int)PhoneStatus.CONNECT)
 			{
 				OnMissing();
@@ -867,7 +867,7 @@ namespace JALREZA.Phone
 			#endregion
 			// Updated before the per-status switch, so handlers called from the switch see the new
 			// state.
-			mPhoneStaus = (PhoneStatus)phoneMsg.phoneStatus;
+			mPhoneStatus = (PhoneStatus)phoneMsg.phoneStatus;
 			switch ((PhoneStatus)phoneMsg.phoneStatus)
 			{
 				case PhoneStatus.CONNECT:

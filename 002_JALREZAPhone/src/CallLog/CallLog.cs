@@ -126,9 +126,9 @@ namespace JALREZA.Phone.CallLog
         /// Dial, or on the first RING after a non-RING status, so repeated RING events keep
         /// updating the same call.
         /// </summary>
-        static internal bool ProcCallLog(PhoneStatus phoneStaus, string sNumber)
+        static internal bool ProcCallLog(PhoneStatus phoneStatus, string sNumber)
         {
-            if (phoneStaus == PhoneStatus.Dial || (phoneStaus == PhoneStatus.RING && m_PhoneStatus != PhoneStatus.RING))
+            if (phoneStatus == PhoneStatus.Dial || (phoneStatus == PhoneStatus.RING && m_PhoneStatus != PhoneStatus.RING))
             {
                 callLog = new CallLog();
             }
@@ -161,13 +161,13 @@ namespace JALREZA.Phone.CallLog
 
             // callLog is dereferenced from here on; an event that matches a transition before any
             // Dial or RING has created a record would throw.
-            if (phoneStaus == PhoneStatus.Dial)
+            if (phoneStatus == PhoneStatus.Dial)
             {
                 callLog.CallIDType = CallerIDType.Available;
                 callLog.CallType = CallType.Outgoing;
                 callLog.Connected = false;
                 callLog.Ended = false;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 callLog.OutGoing = true;
                 callLog.Roaming = false;
                 callLog.StartTime = DateTime.Now;
@@ -176,152 +176,152 @@ namespace JALREZA.Phone.CallLog
                 // the database row is found through it.
                 SQLCE.InsertCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // Dial, then DIALING, then ALERTING is the only outgoing path that still leaves the
             // call open.
-            if ((m_PhoneStatus == PhoneStatus.Dial && phoneStaus == PhoneStatus.DIALING)
-                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStaus == PhoneStatus.ALERTING))
+            if ((m_PhoneStatus == PhoneStatus.Dial && phoneStatus == PhoneStatus.DIALING)
+                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStatus == PhoneStatus.ALERTING))
             {
                 callLog.Ended = false;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // An outgoing call ended before CONNECT keeps Connected false from Dial. BUSY counts
             // only after ALERTING.
-            if ((m_PhoneStatus == PhoneStatus.Dial && phoneStaus == PhoneStatus.Hangup)
-                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStaus == PhoneStatus.Hangup)
-                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStaus == PhoneStatus.Hangup)
-                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStaus == PhoneStatus.NO_CARRIER)
-                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStaus == PhoneStatus.NO_CARRIER)
-                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStaus == PhoneStatus.BUSY))
+            if ((m_PhoneStatus == PhoneStatus.Dial && phoneStatus == PhoneStatus.Hangup)
+                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStatus == PhoneStatus.Hangup)
+                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStatus == PhoneStatus.Hangup)
+                || (m_PhoneStatus == PhoneStatus.DIALING && phoneStatus == PhoneStatus.NO_CARRIER)
+                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStatus == PhoneStatus.NO_CARRIER)
+                || (m_PhoneStatus == PhoneStatus.ALERTING && phoneStatus == PhoneStatus.BUSY))
             {
                 callLog.Ended = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // CONNECT repeated after CONNECT is accepted so EndTime keeps moving forward while the
             // call is up.
-            if ((m_PhoneStatus == PhoneStatus.ALERTING && phoneStaus == PhoneStatus.CONNECT)
-                || (m_PhoneStatus == PhoneStatus.CONNECT && phoneStaus == PhoneStatus.CONNECT))
+            if ((m_PhoneStatus == PhoneStatus.ALERTING && phoneStatus == PhoneStatus.CONNECT)
+                || (m_PhoneStatus == PhoneStatus.CONNECT && phoneStatus == PhoneStatus.CONNECT))
             {
                 callLog.Ended = false;
                 callLog.Connected = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // EndTime minus StartTime gives the length of the call, for example Dial at 10:00:00
             // and Hangup at 10:03:20 gives 200 seconds.
-            if ((m_PhoneStatus == PhoneStatus.CONNECT && phoneStaus == PhoneStatus.Hangup)
-                || (m_PhoneStatus == PhoneStatus.CONNECT && phoneStaus == PhoneStatus.NO_CARRIER))
+            if ((m_PhoneStatus == PhoneStatus.CONNECT && phoneStatus == PhoneStatus.Hangup)
+                || (m_PhoneStatus == PhoneStatus.CONNECT && phoneStatus == PhoneStatus.NO_CARRIER))
             {
                 callLog.Ended = true;
                 callLog.Connected = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             //////
             //incoming
             //////
-            if (phoneStaus == PhoneStatus.RING)
+            if (phoneStatus == PhoneStatus.RING)
             {
                 // Repeated RINGs never reach here, because they fall through to the end and return
                 // true without inserting a second row.
-                if (m_PhoneStatus != PhoneStatus.RING || phoneStaus != PhoneStatus.RING)
+                if (m_PhoneStatus != PhoneStatus.RING || phoneStatus != PhoneStatus.RING)
                 {
                     // The caller-ID type was set with the number above, as this record is new.
                     callLog.CallType = CallType.Incoming;
                     callLog.Connected = false;
                     callLog.Ended = false;
-                    callLog.Note = phoneStaus.ToString();
+                    callLog.Note = phoneStatus.ToString();
                     callLog.OutGoing = false;
                     callLog.Roaming = false;
                     callLog.StartTime = DateTime.Now;
                     callLog.EndTime = DateTime.Now;
                     SQLCE.InsertCallLog(callLog);
 
-                    m_PhoneStatus = phoneStaus;
+                    m_PhoneStatus = phoneStatus;
                     return true;
                 }
             }
 
             // Only a missed call is stored unread; MarkMessageAsReaded clears it later.
-            if (m_PhoneStatus == PhoneStatus.RING && phoneStaus == PhoneStatus.NO_CARRIER)
+            if (m_PhoneStatus == PhoneStatus.RING && phoneStatus == PhoneStatus.NO_CARRIER)
             {
                 callLog.CallType = CallType.Missed;
                 callLog.Connected = false;
                 callLog.Ended = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 callLog.Readed = false;
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // Hangup while ringing is logged as refused and stays read.
-            if (m_PhoneStatus == PhoneStatus.RING && phoneStaus == PhoneStatus.Hangup)
+            if (m_PhoneStatus == PhoneStatus.RING && phoneStatus == PhoneStatus.Hangup)
             {
                 callLog.CallType = CallType.Refuse;
                 callLog.Connected = false;
                 callLog.Ended = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
-            if (m_PhoneStatus == PhoneStatus.RING && phoneStaus == PhoneStatus.Answer)
+            if (m_PhoneStatus == PhoneStatus.RING && phoneStatus == PhoneStatus.Answer)
             {
                 callLog.CallType = CallType.Incoming;
                 callLog.Ended = false;
                 callLog.Connected = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 
             // Without the parentheses, && binds tighter than ||, so this reads as two separate
             // Answer cases.
-            if (m_PhoneStatus == PhoneStatus.Answer && phoneStaus == PhoneStatus.NO_CARRIER
-                || m_PhoneStatus == PhoneStatus.Answer && phoneStaus == PhoneStatus.Hangup)
+            if (m_PhoneStatus == PhoneStatus.Answer && phoneStatus == PhoneStatus.NO_CARRIER
+                || m_PhoneStatus == PhoneStatus.Answer && phoneStatus == PhoneStatus.Hangup)
             {
                 callLog.CallType = CallType.Incoming;
                 callLog.Ended = true;
                 callLog.Connected = true;
                 callLog.EndTime = DateTime.Now;
-                callLog.Note = phoneStaus.ToString();
+                callLog.Note = phoneStatus.ToString();
                 SQLCE.UpDateCallLog(callLog);
 
-                m_PhoneStatus = phoneStaus;
+                m_PhoneStatus = phoneStatus;
                 return true;
             }
 

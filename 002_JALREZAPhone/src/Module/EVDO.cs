@@ -14,7 +14,7 @@ namespace JALREZA.Phone.Module
         public static EVDOMode GetNetWorkMode()
         {
             int btEvdoMode;
-            EVDOMode edoMode = EVDOMode.HDR;
+            EVDOMode evdoMode = EVDOMode.HDR;
 
             // The default is HDR, and it stays HDR when the call fails or the modem reports a
             // value other than 0, 1 or 2.
@@ -23,15 +23,15 @@ namespace JALREZA.Phone.Module
                 switch (btEvdoMode)
                 {
                     case 0:
-                        edoMode = EVDOMode.NoService;
+                        evdoMode = EVDOMode.NoService;
                         break;
 
                     case 1:
-                        edoMode = EVDOMode.CDMA;
+                        evdoMode = EVDOMode.CDMA;
                         break;
 
                     case 2:
-                        edoMode = EVDOMode.CDMA_HDRHYBRID;
+                        evdoMode = EVDOMode.CDMA_HDRHYBRID;
                         break;
 
                     default:
@@ -41,10 +41,10 @@ namespace JALREZA.Phone.Module
             }
             else
             {
-                edoMode = EVDOMode.HDR;
+                evdoMode = EVDOMode.HDR;
                 //设置默认值
             }
-            return edoMode;
+            return evdoMode;
         }
 
         public static EVDOLocationInfo GetEVDOLocationInfo()
@@ -58,7 +58,7 @@ namespace JALREZA.Phone.Module
         }
         #endregion
 
-        #region Interanl Method
+        #region Internal Method
 
         internal static bool GetEVDOMode(int hCell, out int iMode)
         {
