@@ -1,8 +1,8 @@
 /*
  * Stand-in for the handheld's camera module CameraDll.dll, built as libCameraDll.so.
  * Keeps the camera's state (video running, photo configuration) and answers
- * with the Result_t codes of 001's Caerma_TI. A saved photo is a blank (white) 24-bit BMP of the
- * configured width and height: there is no sensor here.
+ * with the Result_t codes of JALREZA.Camera_TI's Caerma_TI. A saved photo is a blank (white)
+ * 24-bit BMP of the configured width and height: there is no sensor here.
  */
 #include <stdio.h>
 #include <string.h>

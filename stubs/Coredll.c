@@ -2,8 +2,8 @@
  * Stand-in for the handheld's Coredll.dll (Windows CE), built as libCoredll.so.
  * Not the OS: only the calls the project makes. CreateFile opens the one device the project
  * drives, the cell modem "GSM1:"; DeviceIoControl answers the modem's IOCTL_GSM_* codes
- * (CTL_CODE with device type 0x8040, see 002's CellIO). PostMessage, which drivers call, hands
- * the message on to the window stand-in (stubs/CompactFramework, MessageWindow), which
+ * (CTL_CODE with device type 0x8040, see JALREZA.Phone's CellIO). PostMessage, which drivers
+ * call, hands the message on to the window stand-in (stubs/CompactFramework, MessageWindow), which
  * registers itself with RegisterMessageSink.
  * What would come from the mobile network is read from the environment:
  *   MODEM_NETWORK_MODE  the EVDO mode the modem reports (0 no service, 1 CDMA, 2 hybrid, 3 HDR);

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the handheld's system UI library D300SysUI.dll, built as libD300SysUI.so.
  * Keeps only the state its own calls read back: the current input method (4 = none), the
- * playing sound and the key hook. The other exports 003's RIL_D300SysUI calls check their
+ * playing sound and the key hook. The other exports D300CS.RIL's RIL_D300SysUI calls check their
  * arguments and answer.
  */
 #include <string.h>

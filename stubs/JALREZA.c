@@ -1,7 +1,7 @@
 /*
  * Stand-in for the handheld's JALREZA.dll dial-up and WAN functions, built as libJALREZA.so.
  * A PPP dial connects the dial-up link, a WAN connect the WAN link; each stays connected until
- * hang-up (both) or disconnect (WAN). Results use the RasError codes of 002.
+ * hang-up (both) or disconnect (WAN). Results use the RasError codes of JALREZA.Phone.
  */
 #define SUCCESS 0
 #define ERROR_CANNOT_FIND_PHONEBOOK_ENTRY 623

@@ -5,7 +5,7 @@
  *              access password other than FFFFFFFFFFFF
  * Each tag has four memory banks that keep what is written; a locked tag refuses writes, a
  * killed tag leaves the field. Tag memory is read and written by the word: offsets and lengths
- * count two-byte words. Results follow 007's callers: 0 is failure.
+ * count two-byte words. Results follow RFID.HF's callers: 0 is failure.
  */
 #include <stdlib.h>
 #include <string.h>
