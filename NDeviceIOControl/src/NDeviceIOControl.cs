@@ -77,23 +77,23 @@ namespace NDeviceIOControl
         public const int FILE_ATTRIBUTE_DIRECTORY = 0x00000010;
         public const int FILE_ATTRIBUTE_ARCHIVE = 0x00000020;
         public const int FILE_ATTRIBUTE_NORMAL = 0x00000080;
-        public const int FILE_ATTRIBUTE_TEMPORARY = unchecked((int)0x00000100);
+        public const int FILE_ATTRIBUTE_TEMPORARY = 0x00000100;
 
         /// <summary>
         /// Declared uint while the other flags are int, so combining it with them, or passing it to
         /// CreateFile's int parameter, needs an explicit cast.
         /// </summary>
-        public const uint FILE_FLAG_WRITE_THROUGH = unchecked((uint)0x80000000);
-        public const int FILE_FLAG_OVERLAPPED = unchecked((int)0x40000000);
-        public const int FILE_FLAG_NO_BUFFERING = unchecked((int)0x20000000);
-        public const int FILE_FLAG_RANDOM_ACCESS = unchecked((int)0x10000000);
-        public const int FILE_FLAG_SEQUENTIAL_SCAN = unchecked((int)0x08000000);
-        public const int FILE_FLAG_DELETE_ON_CLOSE = unchecked((int)0x04000000);
-        public const int FILE_FLAG_BACKUP_SEMANTICS = unchecked((int)0x02000000);
-        public const int FILE_FLAG_POSIX_SEMANTICS = unchecked((int)0x01000000);
-        public const int FILE_FLAG_OPEN_REPARSE_POINT = unchecked((int)0x00200000);
-        public const int FILE_FLAG_OPEN_NO_RECALL = unchecked((int)0x00100000);
-        public const int FILE_FLAG_FIRST_PIPE_INSTANCE = unchecked((int)0x00080000);
+        public const uint FILE_FLAG_WRITE_THROUGH = 0x80000000;
+        public const int FILE_FLAG_OVERLAPPED = 0x40000000;
+        public const int FILE_FLAG_NO_BUFFERING = 0x20000000;
+        public const int FILE_FLAG_RANDOM_ACCESS = 0x10000000;
+        public const int FILE_FLAG_SEQUENTIAL_SCAN = 0x08000000;
+        public const int FILE_FLAG_DELETE_ON_CLOSE = 0x04000000;
+        public const int FILE_FLAG_BACKUP_SEMANTICS = 0x02000000;
+        public const int FILE_FLAG_POSIX_SEMANTICS = 0x01000000;
+        public const int FILE_FLAG_OPEN_REPARSE_POINT = 0x00200000;
+        public const int FILE_FLAG_OPEN_NO_RECALL = 0x00100000;
+        public const int FILE_FLAG_FIRST_PIPE_INSTANCE = 0x00080000;
 
         public const int FILE_DEVICE_HAL = 0x00000101;
         public const int FILE_DEVICE_CONSOLE = 0x00000102;
