@@ -86,7 +86,7 @@ namespace JALREZA.Camera_TI
         /// <summary>
         /// 自动聚焦
         /// </summary>
-        /// <param name="iFcouseVal">未使用，传0即可。</param>
+        /// <param name="iFocusVal">未使用，传0即可。</param>
         /// <returns>
         /// 0: 对焦成功: RESULT_SUCCESS
         /// 12: 对焦失败: RESULT_ERR_FOCUS
@@ -94,7 +94,7 @@ namespace JALREZA.Camera_TI
         /// 10: 正在拍照: RESULT_ERR_PHOTOING
         /// </returns>
         [DllImport("CameraDll.dll",EntryPoint="CameraFocus")]
-        public static extern int CameraFocus(Int32 iFcouseVal);
+        public static extern int CameraFocus(Int32 iFocusVal);
 
 
         /// <summary>

@@ -592,36 +592,36 @@ namespace JALREZA.Phone
 		/// <summary>
 		///  拨打号码
 		/// </summary>
-		/// <param name="descNo">号码</param>
+		/// <param name="destNo">号码</param>
 		/// <returns></returns>
-		static public CallResult MakeCall(string descNo)
+		static public CallResult MakeCall(string destNo)
 		{
-			return MakeCall(descNo, false);
+			return MakeCall(destNo, false);
 		}
 
 		/// <summary>
 		///  拨打号码
 		/// </summary>
-		/// <param name="descNo">号码</param>
+		/// <param name="destNo">号码</param>
 		/// <param name="prompt">保留字段，无作用</param>
 		/// <returns></returns>
-		static private CallResult MakeCall(string descNo, bool prompt)
+		static private CallResult MakeCall(string destNo, bool prompt)
 		{
-			return MakeCall(descNo, false, null);
+			return MakeCall(destNo, false, null);
 		}
 
 		/// <summary>
 		///  拨打号码
 		/// </summary>
-		/// <param name="descNo">号码</param>
+		/// <param name="destNo">号码</param>
 		/// <param name="prompt">保留字段，无作用</param>
 		/// <param name="calledParty">保留字段，无作用</param>
 		/// <returns></returns>
-		static private CallResult MakeCall(string descNo, bool prompt,
+		static private CallResult MakeCall(string destNo, bool prompt,
 										   string calledParty)
 		{
 			MakeCallInfo mci = new MakeCallInfo();
-			mci.pszDestAddress = descNo;
+			mci.pszDestAddress = destNo;
 			mci.dwFlags = CallFlags.Default;
 			mci.pszCalledParty = IntPtr.Zero;
 			int result = PhoneMakeCall(ref mci);
@@ -937,8 +937,8 @@ namespace JALREZA.Phone
 				return false;
 			}
 
-			ASCIIEncoding aSCII = new ASCIIEncoding();
-			byte[] bNumber = aSCII.GetBytes(sCallNum);
+			ASCIIEncoding ascii = new ASCIIEncoding();
+			byte[] bNumber = ascii.GetBytes(sCallNum);
 
 			// The buffer is pinned so the GC cannot move it while the driver reads it. The finally
 			// block always releases the pin.
@@ -991,8 +991,8 @@ namespace JALREZA.Phone
 				return false;
 			}
 
-			ASCIIEncoding aSCII = new ASCIIEncoding();
-			byte[] bNumber = aSCII.GetBytes(sNum);
+			ASCIIEncoding ascii = new ASCIIEncoding();
+			byte[] bNumber = ascii.GetBytes(sNum);
 
 			GCHandle gcHandle = GCHandle.Alloc(bNumber, GCHandleType.Pinned);
 			IntPtr pNumberhandle = gcHandle.AddrOfPinnedObject();

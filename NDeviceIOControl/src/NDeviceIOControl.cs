@@ -112,11 +112,11 @@ namespace NDeviceIOControl
         public static extern int CreateFile(
                 string lpFileName, 
                 int dwDesiredAccess,
-                int dwSharedMode,
+                int dwShareMode,
                 System.IntPtr lpSecurityAttributes,
                 int dwCreationDisposition,
-                int dwFlagsandAttributes,
-                int hTemplatFile);
+                int dwFlagsAndAttributes,
+                int hTemplateFile);
 
         [DllImport("Coredll.dll", EntryPoint = "CloseHandle", SetLastError = true, CharSet = CharSet.Auto)]
         public static extern bool CloseHandle(

@@ -124,11 +124,10 @@ namespace JALREZA.Phone.Module
                 if (NDeviceIoControl.DeviceIoControl(hCell, CellIO.IOCTL_GSM_GETEVDOBSINFO, pLocationInfo, (uint)locationInfo.Size, IntPtr.Zero, 0, out dLen, 0))
                 {
                     result = true;
-                    byte[] tmp = locationInfo.ByteArray;
                     // The bytes are copied out through the pinned pointer before the handle is
                     // freed, then parsed into the fields.
-                    Marshal.Copy(pLocationInfo, tmp, 0, locationInfo.ByteArray.Length);
-                    locationInfo.DeserializeFromByteArray(tmp);
+                    Marshal.Copy(pLocationInfo, locationInfo.ByteArray, 0, locationInfo.ByteArray.Length);
+                    locationInfo.DeserializeFromByteArray(locationInfo.ByteArray);
                 }
                 else
                 {

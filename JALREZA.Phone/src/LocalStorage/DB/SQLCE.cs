@@ -108,8 +108,8 @@ namespace JALREZA.Phone.LocalStorage.DB
             {
                 // CreateDatabase throws if the file cannot be created. That call sits outside the
                 // try block, so the exception reaches the caller instead of turning into false.
-                SqlCeEngine conn = new SqlCeEngine("Data Source =\"" + SQLCE.DBFilePath + "\"");
-                conn.CreateDatabase();
+                SqlCeEngine engine = new SqlCeEngine("Data Source =\"" + SQLCE.DBFilePath + "\"");
+                engine.CreateDatabase();
 
                 SqlCeConnection connection = new SqlCeConnection("Data Source=\"" + SQLCE.DBFilePath + "\"");
                 try
