@@ -19,7 +19,7 @@ namespace Examples
                 return 1;
             }
 
-            int getEvdoMode = NDeviceIoControl.CTL_CODE_DORNERIX(0x8040, 0x50, 0, 0);
+            int getEvdoMode = NDeviceIoControl.CTL_CODE_DORNERIX(0x8040, 0x50, NDeviceIoControl.METHOD_BUFFERED, NDeviceIoControl.FILE_ANY_ACCESS);
             IntPtr pMode = Marshal.AllocHGlobal(4);
             int returned;
             bool ok = NDeviceIoControl.DeviceIoControl(hModem, getEvdoMode, pMode, 4, IntPtr.Zero, 0, out returned, 0);
