@@ -325,7 +325,7 @@ namespace UHF_Csharp
 
             // Only byte 3 of the four returned bytes is used: 1 selects TI, and any other value
             // selects NXP.
-            if (InBuffer[3] == 1)
+            if (InBuffer[3] == (int)HFCardManufacturer.Card_TI)
             {
                 radioButton_TI.Checked = true;
             }
@@ -343,11 +343,11 @@ namespace UHF_Csharp
             if (radioButton_TI.Checked)
             {
                 // Only byte 3 carries the mode; bytes 0 to 2 always stay zero.
-                OutBuffer[3] = 1;
+                OutBuffer[3] = (byte)HFCardManufacturer.Card_TI;
             }
             else
             {
-                OutBuffer[3] = 0;
+                OutBuffer[3] = (byte)HFCardManufacturer.Card_NXP;
             }
 
             int nRtnBytes = Hf.RfidIOControl(Hf.IOCTL_SET_CARD_MANUFACTURER, OutBuffer, 4, null, 0, IntPtr.Zero);
