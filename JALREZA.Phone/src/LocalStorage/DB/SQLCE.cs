@@ -26,8 +26,7 @@ namespace JALREZA.Phone.LocalStorage.DB
         {
             // CodeBase is a file: URI; its local path less the file name is the assembly's folder,
             // with no trailing separator, which Path.Combine above joins with the file name.
-            string strAppPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-            return strAppPath;
+            return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         }
 
         /// <summary>
