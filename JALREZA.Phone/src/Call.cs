@@ -960,7 +960,7 @@ namespace JALREZA.Phone
 					IntPtr.Zero,
 					0x00,
 					out dwBytesReturned,
-					0
+					NDeviceIoControl.NULL
 					)
 				 )
 				{
@@ -1009,7 +1009,7 @@ namespace JALREZA.Phone
 					IntPtr.Zero,
 					0x00,
 					out dwBytesReturned,
-					0
+					NDeviceIoControl.NULL
 					)
 				 )
 				{
@@ -1051,7 +1051,7 @@ namespace JALREZA.Phone
 				IntPtr.Zero,
 				0x00,
 				out dwBytesReturned,
-				0
+				NDeviceIoControl.NULL
 				)
 			 )
 			{
@@ -1082,7 +1082,7 @@ namespace JALREZA.Phone
 				IntPtr.Zero,
 				0x00,
 				out dwBytesReturned,
-				0
+				NDeviceIoControl.NULL
 				)
 			 )
 			{
@@ -1118,7 +1118,7 @@ namespace JALREZA.Phone
 					IntPtr.Zero,
 					0x00,
 					out dwBytesReturned,
-					0
+					NDeviceIoControl.NULL
 					)
 				 )
 				{

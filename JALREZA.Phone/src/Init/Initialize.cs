@@ -34,7 +34,7 @@ namespace JALREZA.Init
 
 			HCellHandle = NDeviceIoControl.CreateFile(CELL_DEVICE,
 				NDeviceIoControl.GENERIC_READ | NDeviceIoControl.GENERIC_WRITE,
-				0, IntPtr.Zero, NDeviceIoControl.OPEN_EXISTING, 0, 0);
+				0, IntPtr.Zero, NDeviceIoControl.OPEN_EXISTING, 0, NDeviceIoControl.NULL);
 
 			mP2PMQ_PHONE = new P2PMessageQueue(true, CellIO.PHONE_STATUS_MSGQ);
 			mP2PMQ_PHONE_Writer = new P2PMessageQueue(false, CellIO.PHONE_STATUS_MSGQ);

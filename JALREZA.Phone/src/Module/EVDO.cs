@@ -80,7 +80,7 @@ namespace JALREZA.Phone.Module
             {
                 // The mode is returned through the input buffer, which must be 4 bytes to hold one
                 // Int32; no output buffer is passed.
-                if (NDeviceIoControl.DeviceIoControl(hCell, CellIO.IOCTL_GSM_GETEVDOMODE, pMode, 4, IntPtr.Zero, 0, out dLen, 0))
+                if (NDeviceIoControl.DeviceIoControl(hCell, CellIO.IOCTL_GSM_GETEVDOMODE, pMode, 4, IntPtr.Zero, 0, out dLen, NDeviceIoControl.NULL))
                 {
                     result = true;
                     iMode = Marshal.ReadInt32(pMode);
@@ -121,7 +121,7 @@ namespace JALREZA.Phone.Module
             try
             {
                 // The info buffer doubles as the in/out buffer, and its length comes from Size.
-                if (NDeviceIoControl.DeviceIoControl(hCell, CellIO.IOCTL_GSM_GETEVDOBSINFO, pLocationInfo, (uint)locationInfo.Size, IntPtr.Zero, 0, out dLen, 0))
+                if (NDeviceIoControl.DeviceIoControl(hCell, CellIO.IOCTL_GSM_GETEVDOBSINFO, pLocationInfo, (uint)locationInfo.Size, IntPtr.Zero, 0, out dLen, NDeviceIoControl.NULL))
                 {
                     result = true;
                     // The bytes are copied out through the pinned pointer before the handle is
