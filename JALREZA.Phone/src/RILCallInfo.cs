@@ -12,7 +12,7 @@ namespace JALREZA.Phone
 			dwDirection,			// how the call originated; use RIL_CALL_DIRECTION_*
 			dwStatus;				// what the current status of the line/call is
 		public int dwType;				// voice, fax, or data call; use RIL_CALL_TYPE_*
-		public int dwMultiparty;			// how line is participating in a multiparty call
+		public int dwMultiparty;		// how line is participating in a multiparty call
 		public RILAddress raAddress;// address of the originator or destination of call
 		[CustomMarshalAs(SizeConst=MAXLENGTH_DESCRIPTION)]
 		public string  wszDescription;// human-readable description of line/call
